@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Xunit;
+
+public sealed class SetupWindowTests : TestFolder
+{
+    static IEnumerable<Control> All(Control root) { return root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c))); }
+
+    /// <summary>
+    /// Shows a SetupForm on its own STA thread with a message loop, runs steps on that thread once
+    /// the form is shown, then closes it and rethrows whatever failed.
+    /// </summary>
+    static void WithForm(Func<SetupForm, Task> steps)
+    {
+        Exception failure = null;
+        var thread = new Thread(() =>
+        {
+            try
+            {
+                using (var form = new SetupForm())
+                {
+                    form.Shown += async delegate
+                    {
+                        try { await steps(form); } catch (Exception e) { failure = e; }
+                        form.Close();
+                    };
+                    Application.Run(form);
+                }
+            }
+            catch (Exception e) { failure = failure ?? e; }
+        });
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.Start();
+        Assert.True(thread.Join(TimeSpan.FromMinutes(2)), "the window did not close");
+        if (failure != null) throw new Exception("window test failed", failure);
+    }
+
+    [Fact]
+    public void SwitchesLanguageAndEndsAnUnreachableInstallOnTheConnectionMessage()
+    {
+        WithForm(async form =>
+        {
+            var language = All(form).OfType<ComboBox>().Single();
+            var action = (Button)form.AcceptButton;
+            var shortcut = All(form).OfType<CheckBox>().Single();
+            language.SelectedIndex = 1;
+            Assert.Equal("GARROTIX Setup", form.Text);
+            Assert.Equal("Install", action.Text);
+            Assert.Equal("Create a desktop shortcut", shortcut.Text);
+            Assert.Contains("Terms of service (browser)", All(form).Select(c => c.Text));
+            language.SelectedIndex = 0;
+            Assert.Equal("GARROTIX 설치", form.Text);
+            Assert.Equal("설치", action.Text);
+            Assert.Equal("바탕화면 바로가기 만들기", shortcut.Text);
+
+            action.PerformClick();
+            for (int wait = 0; action.Text != "다시 시도" && wait < 600; wait++) await Task.Delay(100);
+            Assert.Equal("다시 시도", action.Text);
+            Assert.Contains("다운로드 서버에 연결할 수 없습니다. 인터넷 연결을 확인한 후 다시 시도해 주세요.", All(form).Select(c => c.Text));
+            Assert.True(shortcut.Enabled);
+            AssertOnlyInstalled();
+        });
+    }
+}
