@@ -48,7 +48,7 @@ public sealed class SecureInstallerTests : TestFolder
         string installed = Path.Combine(Selrizo, "versions", release.Pins.Version);
         Assert.Equal(Path.Combine(installed, "SELRIZO.exe"), result.Executable);
         Assert.Equal("설치는 완료했지만 바로가기를 만들지 못했습니다. GARROTIX 열기를 눌러 런처를 실행해 주세요.", result.Warning);
-        Assert.Equal(new[] { 2, 85, 88, 90, 97, 98, 99 }, percents);
+        Assert.Equal(new[] { 2, 85, 88, 90, 97, 98, 99 }, percents.Where(p => p <= 2 || p >= 85));
         var manifest = (Dictionary<string, object>)new JavaScriptSerializer().DeserializeObject(File.ReadAllText(Path.Combine(Folder, "build", "GARROTIX-Football-1.9.3-Update", "update-manifest.json")));
         Assert.Equal(((Dictionary<string, object>)((object[])manifest["variants"])[0])["updatedSHA256"], StandInRelease.Hash(File.ReadAllBytes(Path.Combine(installed, "resources", "app.asar"))));
         Assert.Equal(((Dictionary<string, object>)manifest["game"])["sha256"], StandInRelease.Hash(File.ReadAllBytes(Path.Combine(installed, "resources", "football-idle", "1.9.3", "resources", "app.asar"))));

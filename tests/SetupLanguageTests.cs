@@ -20,26 +20,29 @@ public sealed class SetupLanguageTests
     [Fact]
     public void ApplyReachesNestedControlsSkipsComboBoxesAndFollowsLaterTexts()
     {
-        var label = new Label { Text = "취소" };
-        var combo = new ComboBox { Text = "취소" };
-        var inner = new Panel();
-        inner.Controls.Add(label);
-        var root = new Panel();
-        root.Controls.Add(inner);
-        root.Controls.Add(combo);
-        try
+        UiThread.Run(() =>
         {
-            SetupLanguage.Current = "en"; SetupLanguage.Apply(root);
-            Assert.Equal("Cancel", label.Text);
-            Assert.Equal("취소", combo.Text);
-            SetupLanguage.Current = "ja"; SetupLanguage.Apply(root);
-            Assert.Equal("キャンセル", label.Text);
-            // A text that other code sets after Apply becomes the new source.
-            label.Text = "닫기"; SetupLanguage.Apply(root);
-            Assert.Equal("閉じる", label.Text);
-            SetupLanguage.Current = "ko"; SetupLanguage.Apply(root);
-            Assert.Equal("닫기", label.Text);
-        }
-        finally { SetupLanguage.Current = "ko"; }
+            var label = new Label { Text = "취소" };
+            var combo = new ComboBox { Text = "취소" };
+            var inner = new Panel();
+            inner.Controls.Add(label);
+            var root = new Panel();
+            root.Controls.Add(inner);
+            root.Controls.Add(combo);
+            try
+            {
+                SetupLanguage.Current = "en"; SetupLanguage.Apply(root);
+                Assert.Equal("Cancel", label.Text);
+                Assert.Equal("취소", combo.Text);
+                SetupLanguage.Current = "ja"; SetupLanguage.Apply(root);
+                Assert.Equal("キャンセル", label.Text);
+                // A text that other code sets after Apply becomes the new source.
+                label.Text = "닫기"; SetupLanguage.Apply(root);
+                Assert.Equal("閉じる", label.Text);
+                SetupLanguage.Current = "ko"; SetupLanguage.Apply(root);
+                Assert.Equal("닫기", label.Text);
+            }
+            finally { SetupLanguage.Current = "ko"; }
+        });
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -11,32 +12,25 @@ public sealed class SetupWindowTests : TestFolder
     static IEnumerable<Control> All(Control root) { return root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c))); }
 
     /// <summary>
-    /// Shows a SetupForm on its own STA thread with a message loop, runs steps on that thread once
-    /// the form is shown, then closes it and rethrows whatever failed.
+    /// Shows a SetupForm with a message loop on the UI thread, runs steps there once the form is
+    /// shown, then closes it and rethrows whatever failed.
     /// </summary>
     static void WithForm(Func<SetupForm, Task> steps)
     {
-        Exception failure = null;
-        var thread = new Thread(() =>
+        UiThread.Run(() =>
         {
-            try
+            Exception failure = null;
+            using (var form = new SetupForm())
             {
-                using (var form = new SetupForm())
+                form.Shown += async delegate
                 {
-                    form.Shown += async delegate
-                    {
-                        try { await steps(form); } catch (Exception e) { failure = e; }
-                        form.Close();
-                    };
-                    Application.Run(form);
-                }
+                    try { await steps(form); } catch (Exception e) { failure = e; }
+                    form.Close();
+                };
+                Application.Run(form);
             }
-            catch (Exception e) { failure = failure ?? e; }
+            if (failure != null) throw failure;
         });
-        thread.SetApartmentState(ApartmentState.STA);
-        thread.Start();
-        Assert.True(thread.Join(TimeSpan.FromMinutes(2)), "the window did not close");
-        if (failure != null) throw new Exception("window test failed", failure);
     }
 
     [Fact]
@@ -64,5 +58,31 @@ public sealed class SetupWindowTests : TestFolder
             Assert.True(shortcut.Enabled);
             AssertOnlyInstalled();
         });
+    }
+}
+
+/// <summary>
+/// Runs Windows Forms code on one STA thread for the whole test run. Mono posts every await
+/// continuation of every window to the thread that made the first control, so all controls live
+/// on this one.
+/// </summary>
+internal static class UiThread
+{
+    static readonly BlockingCollection<Action> Work = new BlockingCollection<Action>();
+
+    static UiThread()
+    {
+        var thread = new Thread(() => { foreach (Action action in Work.GetConsumingEnumerable()) action(); }) { IsBackground = true };
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.Start();
+    }
+
+    internal static void Run(Action action)
+    {
+        Exception failure = null;
+        var done = new ManualResetEventSlim();
+        Work.Add(() => { try { action(); } catch (Exception e) { failure = e; } done.Set(); });
+        Assert.True(done.Wait(TimeSpan.FromMinutes(2)), "the UI thread did not finish");
+        if (failure != null) throw new Exception("failed on the UI thread", failure);
     }
 }
