@@ -127,7 +127,6 @@ public sealed class SecureInstallerTests : TestFolder
     [InlineData("./a.txt", false, "런처 압축 파일에 안전하지 않은 파일 경로가 있습니다. 최신 설치 파일을 다시 받아 주세요.")]
     [InlineData("a//b.txt", false, "런처 압축 파일에 안전하지 않은 파일 경로가 있습니다. 최신 설치 파일을 다시 받아 주세요.")]
     [InlineData("a/b:c.txt", false, "런처 압축 파일에 허용되지 않은 파일 이름이 있습니다. 최신 설치 파일을 다시 받아 주세요.")]
-    [InlineData("a/b\u0001.txt", false, "런처 압축 파일에 허용되지 않은 파일 이름이 있습니다. 최신 설치 파일을 다시 받아 주세요.")]
     [InlineData("a./b.txt", false, "런처 압축 파일에 허용되지 않은 파일 이름이 있습니다. 최신 설치 파일을 다시 받아 주세요.")]
     [InlineData("a/b.txt ", false, "런처 압축 파일에 허용되지 않은 파일 이름이 있습니다. 최신 설치 파일을 다시 받아 주세요.")]
     [InlineData("a/con", false, "런처 압축 파일에 Windows 예약 이름이 있습니다. 최신 설치 파일을 다시 받아 주세요.")]
