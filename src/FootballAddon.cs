@@ -279,5 +279,5 @@ internal static class FootballAddon
     /// <summary>
     /// BitConverter gives "AB-CD"; removing dashes and lowering the case gives "abcd".
     /// </summary>
-    static string Hex(byte[] bytes) { return BitConverter.ToString(bytes).Replace("-", "").ToLowerInvariant(); }
+    internal static string Hex(byte[] bytes) { return BitConverter.ToString(bytes).Replace("-", "").ToLowerInvariant(); }
 }

@@ -190,7 +190,7 @@ internal static class SecureInstaller
                 }
                 sha.TransformFinalBlock(new byte[0], 0, 0);
                 if (received != pinned.SizeBytes) throw new InvalidDataException("다운로드 크기가 확인된 설치 정보와 다릅니다. 다시 시도해 주세요.");
-                if (Hex(sha.Hash) != pinned.Sha256) throw new InvalidDataException("런처 파일의 SHA-256 확인에 실패했습니다. 설치를 중단했습니다. 다시 다운로드해 주세요.");
+                if (FootballAddon.Hex(sha.Hash) != pinned.Sha256) throw new InvalidDataException("런처 파일의 SHA-256 확인에 실패했습니다. 설치를 중단했습니다. 다시 다운로드해 주세요.");
             }
         }
         await file.FlushAsync(token).ConfigureAwait(false); file.Position = 0;
@@ -289,5 +289,4 @@ internal static class SecureInstaller
     /// refused.
     /// </summary>
     static void AssertNoLink(string path) { for (string current = Path.GetFullPath(path); !String.IsNullOrEmpty(current); current = Path.GetDirectoryName(current)) if ((File.Exists(current) || Directory.Exists(current)) && (File.GetAttributes(current) & FileAttributes.ReparsePoint) != 0) throw new IOException("설치 폴더에 Windows 링크나 연결 폴더가 있습니다. 표준 Windows 계정 폴더에서 다시 시도해 주세요."); }
-    static string Hex(byte[] bytes) { return BitConverter.ToString(bytes).Replace("-", "").ToLowerInvariant(); }
 }

@@ -95,5 +95,5 @@ internal sealed class StandInRelease
         return output.ToArray();
     }
 
-    internal static string Hash(byte[] bytes) { using (var sha = SHA256.Create()) return BitConverter.ToString(sha.ComputeHash(bytes)).Replace("-", "").ToLowerInvariant(); }
+    internal static string Hash(byte[] bytes) { using (var sha = SHA256.Create()) return FootballAddon.Hex(sha.ComputeHash(bytes)); }
 }
