@@ -107,11 +107,13 @@ internal sealed class SetupForm : Form
         AutoScaleMode = AutoScaleMode.Dpi;
 
         Panel header = new Panel { Location = new Point(0, 0), Size = new Size(680, 104), BackColor = Color.FromArgb(113, 52, 172), Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right };
-        // A missing resource leaves the header without an emblem rather than failing.
+        // A missing resource leaves the header without an emblem rather than failing. The emblem is
+        // a copy, so it does not depend on the resource stream that the using block closes.
         using (Stream emblemStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Garrotix.Emblem.png"))
         {
             if (emblemStream != null)
-                header.Controls.Add(new PictureBox { Image = new Bitmap(emblemStream), Location = new Point(18, 13), Size = new Size(67, 67), SizeMode = PictureBoxSizeMode.Zoom });
+                using (Bitmap emblem = new Bitmap(emblemStream))
+                    header.Controls.Add(new PictureBox { Image = new Bitmap(emblem), Location = new Point(18, 13), Size = new Size(67, 67), SizeMode = PictureBoxSizeMode.Zoom });
         }
         header.Controls.Add(new Label { Text = "GARROTIX GAMES", Location = new Point(92, 16), Size = new Size(440, 35), Font = new Font(Font.FontFamily, 23F, FontStyle.Bold), ForeColor = Color.White });
         header.Controls.Add(new Label { Text = "런처 설치", Location = new Point(94, 56), Size = new Size(240, 24), ForeColor = Color.White });
@@ -279,10 +281,12 @@ internal sealed class SetupForm : Form
                 ? "런처를 사용할 준비가 되었습니다. 아래 GARROTIX 열기를 눌러 실행해 주세요."
                 : installed.Warning;
             progress.Value = 100;
-            // The recursive call sees installed set, starts the launcher and closes the form.
+            // The recursive call sees installed set, starts the launcher and closes the form. busy is
+            // cleared first, so that Close is not taken for a stop request.
             if (Array.IndexOf(Environment.GetCommandLineArgs(), "--update") >= 0)
             {
                 await Task.Delay(700);
+                busy = false;
                 ActionClicked(action, EventArgs.Empty);
             }
             action.Text = "GARROTIX 열기"; cancel.Text = "닫기";
@@ -296,9 +300,11 @@ internal sealed class SetupForm : Form
         }
         finally
         {
-            // Runs on every outcome. The shortcut box stays enabled only while nothing is
-            // installed, so a cancelled or failed run can be retried with a new choice.
+            // Runs on every outcome. The language box is turned back on, and the shortcut box stays
+            // enabled only while nothing is installed, so a cancelled or failed run can be retried
+            // with a new choice.
             busy = false; cancellation.Dispose(); cancellation = null;
+            foreach (Control panel in Controls) foreach (Control child in panel.Controls) if (child is ComboBox) child.Enabled = true;
             action.Enabled = true; cancel.Enabled = true; desktop.Enabled = installed == null;
             if (closeWhenStopped) Close();
         }
