@@ -137,12 +137,11 @@ internal static class FootballAddon
                     if (await run(executable, script, stageFull, token).ConfigureAwait(false) != 0)
                         throw new InvalidDataException("축구 게임 적용을 완료하지 못해 설치를 중단했습니다. 기존 설치본은 유지됩니다.");
                     token.ThrowIfCancellationRequested();
-                    string outputApp = Path.Combine(stageFull, "resources", "app.asar");
                     string outputGame = Path.Combine(stageFull, "resources", "football-idle", version, "resources", "app.asar");
                     // Both outputs must exist. The launcher archive must equal the variant's
                     // updatedSHA256, and the game archive in the versioned folder must equal the
                     // manifest's game hash.
-                    if (!File.Exists(outputApp) || !File.Exists(outputGame) || FileHash(outputApp) != expectedAppHash || FileHash(outputGame) != gameHash)
+                    if (!File.Exists(appPath) || !File.Exists(outputGame) || FileHash(appPath) != expectedAppHash || FileHash(outputGame) != gameHash)
                         throw new InvalidDataException("설치된 축구 게임의 최종 확인에 실패했습니다. 기존 설치본은 유지됩니다.");
                     progress.Report(new InstallProgress(98, "축구 게임 확인 완료", "런처와 축구 게임을 모두 확인했습니다."));
                 }
