@@ -9,22 +9,16 @@
  * instead of installing.
  */
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
-using System.Drawing.Text;
 using System.IO;
 using System.IO.Compression;
-using System.Linq;
 using System.Net.Http;
 using System.Reflection;
-using System.Security.Cryptography;
 using System.Security.Principal;
-using System.Security.AccessControl;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
-using System.Web.Script.Serialization;
 using System.Windows.Forms;
 
 internal static class Program
@@ -152,8 +146,7 @@ internal sealed class SetupForm : Form
         cancel.Click += delegate { if (busy) RequestStop(false); else Close(); }; Controls.Add(cancel);
         // With --update, the install starts by itself 700 ms after the window first appears.
         Shown += async delegate {
-            string[] setupLaunchArguments = Environment.GetCommandLineArgs();
-            if (Array.IndexOf(setupLaunchArguments, "--update") >= 0)
+            if (Array.IndexOf(Environment.GetCommandLineArgs(), "--update") >= 0)
             {
                 await Task.Delay(700);
                 ActionClicked(action, EventArgs.Empty);
